@@ -10,8 +10,6 @@ using System.Security.Cryptography;
 using System.Web.Security;
 
 using VALRELIO.Runtime.Common.Logging;
-using VALRELIO.Runtime.Common.Config;
-using VALRELIO.Runtime.Services;
 
 namespace VALRELIO.Org.CommonlyUsedUser
 {
