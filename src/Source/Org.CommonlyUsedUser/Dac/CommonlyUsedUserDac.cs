@@ -91,11 +91,10 @@ namespace VALRELIO.Org.CommonlyUsedUser.Dac
         /// </summary>
         public DataSet GetChange(long userId, string appId, int chgType)
         {
-            string from = chgType == 1 ? "CUU_GROUP c" : "CUU_USER c JOIN CUU_GROUP g ON g.GROUP_ID = c.GROUP_ID";
-            string owner = chgType == 1 ? "c" : "g";
+            string table = chgType == 1 ? "CUU_GROUP" : "CUU_USER";
             return Query(@"SET @now = NOW(6);
                 SET @mark = (SELECT MARK_TIME FROM CUU_CHG_MARK WHERE USER_ID = @p0 AND APP_ID = @p1 AND CHG_TYPE = @p2);
-                SELECT c.* FROM " + from + " WHERE " + owner + ".USER_ID = @p0 AND " + owner + @".APP_ID = @p1
+                SELECT c.* FROM " + table + @" c JOIN CUU_GROUP g ON g.GROUP_ID = c.GROUP_ID WHERE g.USER_ID = @p0 AND g.APP_ID = @p1
                 AND (@mark IS NULL OR c.CHG_TIME > @mark) AND c.CHG_TIME <= @now;
                 REPLACE INTO CUU_CHG_MARK VALUES (@p0, @p1, @p2, @now);", userId, appId, chgType);
         }
