@@ -30,6 +30,4 @@ for i in $(seq 120); do
     curl -sf -o /dev/null $url && break
     sleep 1
 done
-status=0
-dotnet test test/CommonlyUsedUser.Tests || status=$?
-exit $status
+dotnet test test/CommonlyUsedUser.Tests
