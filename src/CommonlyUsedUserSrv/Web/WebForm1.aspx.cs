@@ -21,24 +21,24 @@ namespace VALRELIO.Org.CommonlyUsedUser
             //////////分组类
             CommonlyUsedUserGroupService GroupClass = new CommonlyUsedUserGroupService();
 
-            long RecId = 1;
+            long sortNo = 1;
 
-            int Ret = GroupClass.AddGroup(100008, "ContactGroupService-D", "ContactGroupService-N-", 1000, 1, ref RecId);
-            string ret2 = GroupClass.GetGroupInfo(100008, "ContactGroupService-D");
+            int groupId = GroupClass.AddGroup(100008, "ContactGroupService-D", "ContactGroupService-N-", 1000, 1, ref sortNo);
+            string groupInfo = GroupClass.GetGroupInfo(100008, "ContactGroupService-D");
 
 
 
             ////////人员类
             CommonlyUsedUserService UserClass = new CommonlyUsedUserService();
 
-            UserClass.AddGroupUser(Ret, 100008, 100);
-            UserClass.AddGroupUser(Ret, 100004, 100);
-            UserClass.AddGroupUser(Ret, 100005, 100);
-            UserClass.AddGroupUser(Ret, 100006, 100);
+            UserClass.AddGroupUser(groupId, 100008, 100);
+            UserClass.AddGroupUser(groupId, 100004, 100);
+            UserClass.AddGroupUser(groupId, 100005, 100);
+            UserClass.AddGroupUser(groupId, 100006, 100);
 
-            string ret1 = UserClass.GetGroupUser(Ret);
+            string groupUsers = UserClass.GetGroupUser(groupId);
 
-            string ret3 = UserClass.GetAllContact(100008, "ContactGroupService-D");
+            string allContacts = UserClass.GetAllContact(100008, "ContactGroupService-D");
 
             ////////返回变动类
             CommonlyUsedUserGroupChangeService GroupChangeClass = new CommonlyUsedUserGroupChangeService();
